@@ -46,6 +46,18 @@ public class CurrentLevel : MonoBehaviour {
             Debug.Log("No Level Manager found.(Maybe because you started the Tutorial directly and not by main menu(for debugging))");
         }
 		gameController = GameObject.Find("GameController").GetComponent<GameControllerScript>();
+
+		// Refreshes the in-game icons whenever a mission is completed (or no longer is).
+		try
+		{
+			foreach (Mission mission in LevelManager.GetMissions(LevelManager.currentLevel))
+			{
+				mission.MissionStatusHasChanged += OnMissionStatusHasChanged;
+			}
+		}
+		catch (NullReferenceException)
+		{
+		}
 	}
 
 	void Update ()
