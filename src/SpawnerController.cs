@@ -71,7 +71,7 @@ public class SpawnerController : MonoBehaviour {
 					avoidLandscapeBecauseRiver = true;
 					avoidAllBecauseRiver = false;
 				}
-			} else {
+			} else if ((countForRiver % RiverAfterEveryXElements) < RiverAfterEveryXElements - 5) {
 				avoidAllBecauseRiver = false;
 				avoidLandscapeBecauseRiver = false;
 			}
