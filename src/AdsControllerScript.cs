@@ -150,6 +150,7 @@ public class AdsControllerScript : MonoBehaviour
         if (Admob.Instance().isInterstitialReady())
         {
             Admob.Instance().showInterstitial();
+            HideAndLoadNewAdmobInterstitial();
         }
     }
 
