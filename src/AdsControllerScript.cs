@@ -150,7 +150,6 @@ public class AdsControllerScript : MonoBehaviour
         if (Admob.Instance().isInterstitialReady())
         {
             Admob.Instance().showInterstitial();
-            HideAndLoadNewAdmobInterstitial();
         }
     }
 

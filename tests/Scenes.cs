@@ -22,6 +22,8 @@ public static class Scenes
         LevelManager.currentLevel = 1;
         LevelManager.tutorialAlreadyPlayed = false;
         LevelManager.goToNextLevel = false;
+        typeof(LevelManager).GetField("missions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            .SetValue(null, new Dictionary<int, Mission[]>());
         BackButtonStateMachine.currentGameState = BackButtonStateMachine.GameStateInStateMachine.MainMenu;
         ItemReminder.ResetItemReminderCounter();
         AdsControllerScript.ResetAdsCounter();
@@ -173,6 +175,7 @@ public static class Scenes
         foreach (string light in new[] { "Point Light 1", "Point Light 2", "Directional light" })
             N("Main Camera/" + light, typeof(Light));
         N("BackButton", typeof(BackButtonStateMachine));
+        N("AdsController", typeof(AdsControllerScript));
 
         GameObject sheep = N("Sheep", typeof(SheepControl), typeof(Rigidbody2D), typeof(BoxCollider2D));
         sheep.tag = "Player";

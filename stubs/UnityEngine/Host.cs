@@ -131,12 +131,7 @@ namespace UnityEngine
             Every("LateUpdate");
             ResumeCoroutines(true);
 
-            foreach (KeyValuePair<Object, float> entry in destroyQueue.ToList())
-            {
-                if (entry.Value > Time.time) continue;
-                destroyQueue.Remove(entry);
-                DestroyNow(entry.Key);
-            }
+            DestroyDue();
             inFrame = false;
 
             if (pendingAsync != null)
@@ -145,6 +140,16 @@ namespace UnityEngine
                 else pendingAsync.progress += 0.3f;
             }
             PerformLoad();
+        }
+
+        static void DestroyDue()
+        {
+            foreach (KeyValuePair<Object, float> entry in destroyQueue.ToList())
+            {
+                if (entry.Value > Time.time) continue;
+                destroyQueue.Remove(entry);
+                DestroyNow(entry.Key);
+            }
         }
 
         // ---- objects and components ----
@@ -487,6 +492,8 @@ namespace UnityEngine
                 Debug.LogException(e);
             }
             EndBuild();
+            // The load ends a frame: what its objects destroyed in Awake is gone before any Start.
+            DestroyDue();
             if (pendingAsync != null && pendingAsync.level == index)
             {
                 pendingAsync.progress = 1f;
