@@ -121,7 +121,7 @@ public class MenuTests
         menu.OpenPopUpMenu("promocode");
         Assert.True(N("Canvas/PopUp/PromocodeInputField").activeSelf);
         Assert.False(N("Canvas/PopUp/DescriptionText").activeSelf);
-        C<Text>("Canvas/PopUp/PromocodeInputField/Text").text = "SHEEP1000";
+        C<Text>("Canvas/PopUp/PromocodeInputField/Text").text = "ABC123";
         menu.PopUpMenuOK();
         Assert.True(N("Canvas/PopUp").activeSelf);
         Assert.True(N("Canvas/PopUp/DescriptionText").activeSelf);

@@ -110,6 +110,8 @@ public static class Scenes
         C<SoundEffectsControllerScript>("SoundEffectsController").audioClips =
             new[] { Clip("click"), Clip("back"), Clip("showMenuSlow"), Clip("showMenuFast") };
         N("AdsController", typeof(AdsControllerScript));
+        // The spawner the items reach; it spawns nothing here (W1 gives one its prefabs).
+        C<SpawnerController>("Spawner").enabled = false;
     }
 
     public static void MainMenu()
@@ -176,6 +178,8 @@ public static class Scenes
             N("Main Camera/" + light, typeof(Light));
         N("BackButton", typeof(BackButtonStateMachine));
         N("AdsController", typeof(AdsControllerScript));
+        // The spawner the items reach; it spawns nothing here (W1 gives one its prefabs).
+        C<SpawnerController>("Spawner").enabled = false;
 
         GameObject sheep = N("Sheep", typeof(SheepControl), typeof(Rigidbody2D), typeof(BoxCollider2D));
         sheep.tag = "Player";

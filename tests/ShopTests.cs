@@ -11,8 +11,6 @@ public class ShopTests
         StartGame();
         AfterGameOverScript.StartNewGame();
         Host.Run(0.04f);
-        // The game scene's spawner, kept from spawning.
-        C<SpawnerController>("Spawner").enabled = false;
         C<ShopSystemAnimations>("ShopSystemCanvas").StartShopSystem();
         Host.Run(2.5f);
         return C<ShopSystemScript>("ShopSystemCanvas");
