@@ -53,6 +53,6 @@ public class BackButtonTests
         Assert.Equal(State.GameOver, BackButtonStateMachine.currentGameState);
         Assert.Equal(State.MainMenu, Back(0.04f));
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception")));
+        NoErrors();
     }
 }

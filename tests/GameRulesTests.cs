@@ -15,7 +15,6 @@ public class GameRulesTests
         return g;
     }
 
-    static void NoErrors() { Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception"))); }
 
     [Fact]
     public void G2_DifficultyRaisesTimeScaleEvery3sThenEvery1sFrom1_3()

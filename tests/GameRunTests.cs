@@ -24,6 +24,6 @@ public class GameRunTests
         Assert.Equal(0, Time.timeScale);
         Assert.True(N("PauseMenu/PauseMenuCanvasOverlay").activeSelf);
         Assert.Equal("back", C<AudioSource>("SoundEffectsController").clip.name);
-        Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception")));
+        NoErrors();
     }
 }

@@ -96,7 +96,7 @@ public class LevelTests
         Host.Run(1.6f);
         Assert.True(N("Canvas/CompletedMessages/LevelCompleted").activeSelf);
         Assert.Equal("levelComplete", C<AudioSource>("LevelManager").lastOneShot.name);
-        Assert.DoesNotContain(Host.Logs, l => l.Contains("Exception"));
+        NoErrors();
     }
 
     [Fact]
@@ -160,7 +160,7 @@ public class LevelTests
         C<GameOverMenu>("GameOverMenu").GoToMainMenu();
         Host.Frame();
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.DoesNotContain(Host.Logs, l => l.Contains("Exception"));
+        NoErrors();
     }
 
     [Fact]

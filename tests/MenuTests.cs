@@ -54,7 +54,7 @@ public class MenuTests
         Assert.Equal(0, Time.timeScale);
         Assert.True(menu == null);
         Assert.Null(GameObject.Find("MainMenu"));
-        Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception")));
+        NoErrors();
     }
 
     [Fact]

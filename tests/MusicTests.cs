@@ -38,6 +38,6 @@ public class MusicTests
             Host.Frame();
             Assert.True(menuMusic.isPlaying);
         }
-        Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception")));
+        NoErrors();
     }
 }

@@ -18,7 +18,6 @@ public class PickupTests
 
     static Collider2D Sheep() { return C<BoxCollider2D>("Sheep"); }
 
-    static void NoErrors() { Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception"))); }
 
     [Fact]
     public void W4_ObstacleHitsOnceWithSoundAndRedLightWaterOnEveryEntry()

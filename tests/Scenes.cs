@@ -95,6 +95,12 @@ public static class Scenes
         return animation;
     }
 
+    /// <summary>No script threw: the engine logs what they throw.</summary>
+    public static void NoErrors()
+    {
+        Xunit.Assert.DoesNotContain(Host.Logs, l => l.Contains("Exception"));
+    }
+
     public static string Text(string path)
     {
         return N(path).GetComponent<Text>().text;

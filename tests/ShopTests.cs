@@ -6,7 +6,7 @@ public class ShopTests
 {
     const string Hint = "PauseMenu/PauseMenuCanvasOverlay/ItemsButton/DescriptionHint";
 
-    static ShopSystemScript OpenShop()
+    internal static ShopSystemScript OpenShop()
     {
         StartGame();
         AfterGameOverScript.StartNewGame();
@@ -82,7 +82,7 @@ public class ShopTests
         game.PauseToggle(false);
         Host.Run(2.5f);
         Assert.False(C<CurrentLevel>("Canvas/CompletedMessages").levelCompleted);
-        Assert.DoesNotContain(Host.Logs, l => l.Contains("Exception"));
+        NoErrors();
     }
 
     [Fact]

@@ -8,11 +8,7 @@ public class StoreTests
 {
     static BuyCoinsScript Shop()
     {
-        StartGame();
-        AfterGameOverScript.StartNewGame();
-        Host.Run(0.04f);
-        C<ShopSystemAnimations>("ShopSystemCanvas").StartShopSystem();
-        Host.Run(2.5f);
+        ShopTests.OpenShop();
         return C<BuyCoinsScript>("ShopSystemCanvas/NotEnoughCoinsPopUp");
     }
 
@@ -95,6 +91,6 @@ public class StoreTests
             rounds += ads.interstitialsShown > interstitials ? "I" : Advertisement.shown.Count > videos ? "V" : "-";
         }
         Assert.Equal("IIV-IV", rounds);
-        Assert.DoesNotContain(Host.Logs, l => l.Contains("Exception"));
+        NoErrors();
     }
 }

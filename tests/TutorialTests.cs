@@ -45,7 +45,6 @@ public class TutorialTests
     static Transform Child(int i) { return N("TutorialSpawner").transform.GetChild(i); }
     static void Touch(Transform t, string child) { t.FindChild(child).SendMessage("OnTriggerEnter2D", C<BoxCollider2D>("Sheep")); }
     static string Desc(int i) { return Child(i).FindChild("DescriptionTrigger").GetComponent<TutorialDescription>().descriptionText; }
-    static void NoErrors() { Assert.Empty(Host.Logs.FindAll(l => l.Contains("Exception"))); }
 
     [Fact]
     public void T1_PartsSpawnInOrderShowTextsReplayHintsAndRetryAfterAHit()
