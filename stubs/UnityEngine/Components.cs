@@ -113,8 +113,6 @@ namespace UnityEngine
             else Play(name);
         }
 
-        public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
-
         internal void Step(float deltaTime)
         {
             foreach (AnimationState s in states.Where(s => s.enabled))
@@ -164,10 +162,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger;
-    }
+    public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D { }
 
@@ -176,8 +171,6 @@ namespace UnityEngine
     {
         public Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
     }
 
     public class Texture : Object { }

@@ -58,7 +58,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool keepOnLoad;
         public string tag = "Untagged";
-        public int layer;
         readonly Transform ownTransform;
 
         public GameObject() : this("New Game Object") { }
@@ -152,7 +151,7 @@ namespace UnityEngine
         internal virtual void CopiedFrom(Component original) { }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
@@ -203,8 +202,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
-        public Transform Find(string name) { return FindChild(name); }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void Translate(Vector3 translation) { position += rotation * translation; }
         public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
@@ -236,7 +233,6 @@ namespace UnityEngine
         [NonSerialized] internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
     }
 
