@@ -120,7 +120,7 @@ public class CurrentLevel : MonoBehaviour {
 	                {
                         int indexCount = 1;
 
-	                    foreach (var mission in LevelManager.GetMissions(LevelManager.currentLevel))
+	                    foreach (var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
 	                    {
 	                        missionTexts[indexCount - 1].text =
 	                            "Mission " + (indexCount) + ": \n" +
@@ -162,7 +162,7 @@ public class CurrentLevel : MonoBehaviour {
                         //soll der Status neben der Missionsbeschreibung stehen
                         if (indexCount == 2)
                         {
-                            Mission mission = LevelManager.GetMissions(LevelManager.currentLevel)[0];
+                            Mission mission = LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel)[0];
                             missionTexts[0].text =
                                 "Mission: \n" +
                                 mission.GetMissionDescription();
@@ -189,7 +189,7 @@ public class CurrentLevel : MonoBehaviour {
 	            try
 	            {
 	                int indexCount = 1;
-	                foreach (var mission in LevelManager.GetMissions(LevelManager.currentLevel))
+	                foreach (var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
 	                {
 						
 	                    if (!mission.GetMissionCompleted())
@@ -238,7 +238,7 @@ public class CurrentLevel : MonoBehaviour {
 	    {
 	        try
 	        {
-				foreach(var mission in LevelManager.GetMissions(LevelManager.currentLevel))
+				foreach(var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
 	            {
 
 					if (!levelCompletedByItemBoost)

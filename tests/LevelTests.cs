@@ -38,15 +38,12 @@ public class LevelTests
     public void L1_EachMissionTriggerReportsItsStepOnceToMatchingMissions()
     {
         StartGame();
-        Play();
-        // A completed level moves on to the next one, so every level gets its missions.
-        for (LevelManager.currentLevel = 2; LevelManager.currentLevel <= 12; LevelManager.currentLevel++)
-            LevelManager.CreateMissions();
         string[] steps = "ObstacleJump BushJump FenceJump StrawJump MushroomJump StoneJump DogJump ShepherdJump Fly CrossRiver FressenCollected".Split();
         for (int k = 0; k < 11; k++)
         {
             // level * 7 % 11 == k: the level's first mission asks for this step.
             int level = LevelManager.currentLevel = k == 0 ? 11 : 8 * k % 11;
+            Play();
             GameObject a = Trigger(steps[k]), b = Trigger(steps[k]);
             Report(a);
             Report(a);
@@ -93,9 +90,17 @@ public class LevelTests
         Host.Frame();
         Assert.True(LevelManager.goToNextLevel);
         Assert.Equal(4, LevelManager.currentLevel);
+        Assert.Equal(0, C<Image>("Canvas/MissionIcons/Icon2").color.a);
         Host.Run(1.6f);
         Assert.True(N("Canvas/CompletedMessages/LevelCompleted").activeSelf);
         Assert.Equal("levelComplete", C<AudioSource>("LevelManager").lastOneShot.name);
+
+        game.PauseToggle(false);
+        Host.Frame();
+        Assert.Equal("L e v e l  3 ", Text(Over + "LevelText"));
+        Assert.Equal("Mission 2: \nJump over 2 fences", Text(Over + "PauseMissions/Mission2"));
+        Assert.True(N(Over + "PauseMissions/Mission1/Progress/Checkmark").activeSelf);
+        Assert.True(N(Over + "PauseMissions/Mission2/Progress/Checkmark").activeSelf);
         NoErrors();
     }
 
