@@ -167,6 +167,8 @@ public class GameControllerScript : MonoBehaviour
 
     void SetHealthGUI(float from, float to)
     {
+        // Any change redraws the bar, also after a phase wrap has stopped it.
+        setGUI = true;
         lerpFrom = from;
         lerpTo = to;
     }
@@ -178,8 +180,8 @@ public class GameControllerScript : MonoBehaviour
         // 2.5, then 2.5 / 5 = 0.5.
         lerpTime = Mathf.Round((Time.time % 10) / (constantHungerTime) % 1 * 100) / 100;
 
-        // When the phase wraps from above 0.9 to below 0.1, animation stops until the next hunger
-        // tick sets setGUI again.
+        // When the phase wraps from above 0.9 to below 0.1, animation stops until the next health
+        // change sets setGUI again.
         if (tmpLerpTime > 0.9 && lerpTime < 0.1)
         {
             setGUI = false;

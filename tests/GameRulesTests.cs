@@ -5,9 +5,10 @@ using static Scenes;
 
 public class GameRulesTests
 {
-    static GameControllerScript Play()
+    static GameControllerScript Play(float inMenu = 0)
     {
         StartGame();
+        Host.Run(inMenu);
         Application.LoadLevel("GameScene");
         Host.Run(0.04f);
         GameControllerScript g = C<GameControllerScript>("GameController");
@@ -48,13 +49,16 @@ public class GameRulesTests
     [Fact]
     public void G4_DamageHealingCapAndGameOverBelowZero()
     {
-        GameControllerScript g = Play();
+        GameControllerScript g = Play(2.5f);
         g.ApplyDamage(4);
         Assert.Equal(5, g.health);
         Host.Run(0.1f);
         Assert.Equal(0.5f, C<Image>("Canvas/HungerLevelImage").fillAmount, 2);
+        Host.Run(2.6f); // past the bar's phase wrap at 5 s, before the next hunger tick
         g.FillHealth(7);
         Assert.Equal(10, g.health);
+        Host.Run(0.1f);
+        Assert.Equal(1f, C<Image>("Canvas/HungerLevelImage").fillAmount, 2);
         g.ApplyDamage(10);
         Assert.False(N("GameOverMenu").activeSelf);
         g.ApplyDamage(1);
