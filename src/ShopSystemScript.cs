@@ -76,7 +76,7 @@ public class ShopSystemScript : MonoBehaviour
 		//choose new item
 		switch (itemType) {
 		case "No Item":
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.None, 0.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.None, 0.0f);
 			break;
 	
 		case "Mafia Hat":
@@ -86,7 +86,7 @@ public class ShopSystemScript : MonoBehaviour
 			itemContainer.GetChild (0).localPosition = new Vector3 (0.0f, 0.0f, 0f);
 			// Set replaces any earlier boost; Add, as in the baseball cap cases, stacks a second
 			// one on top.
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 10.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 10.0f);
 			break;
 	
 		case "Hair Ribbon":
@@ -94,7 +94,7 @@ public class ShopSystemScript : MonoBehaviour
 			tmpHairRibbon.transform.SetParent (itemContainer);
 			//item container -0.2 0.5 0 -> 0.25 -0.22
 			itemContainer.GetChild (0).localPosition = new Vector3 (0.25f, -0.22f, 0f);
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.SlowDown, -0.01f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.SlowDown, -0.01f);
 			break;
 	
 		case "Hair Ribbon With Dotted Pattern":
@@ -102,7 +102,7 @@ public class ShopSystemScript : MonoBehaviour
 			tmpRibbon.transform.SetParent (itemContainer);
 			//item container -0.2 0.5 0 -> 0.25 -0.22
 			itemContainer.GetChild (0).localPosition = new Vector3 (0.25f, -0.22f, 0f);
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.SlowDown, 0.02f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.SlowDown, 0.02f);
 			break;
 	
 		case "Glasses":
@@ -110,7 +110,7 @@ public class ShopSystemScript : MonoBehaviour
 			tmpGlasses.transform.SetParent (itemContainer);
 			//item container 0.2 1.1 0 -> 0.9 -0.76
 			itemContainer.GetChild (0).localPosition = new Vector3 (0.9f, -0.76f, 0f);
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.EatBonus, 20.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.EatBonus, 20.0f);
 			break;
 	
 		case "Baseball Cap":
@@ -119,8 +119,8 @@ public class ShopSystemScript : MonoBehaviour
 			//item container 0 0 0 -> 1.62 -0.46 -0.28
 			itemContainer.GetChild (0).localPosition = new Vector3 (1.62f, -0.46f, -0.28f);
 			tmpCapAfro.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSheep") as Texture;
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 10.0f);
-			itemBoostsController.AddItemBoost (ItemBoostsController.ItemBoostType.SlowDown, -0.01f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 10.0f);
+			itemBoostsController?.AddItemBoost (ItemBoostsController.ItemBoostType.SlowDown, -0.01f);
 			break;
 	
 		case "Afro":
@@ -128,7 +128,7 @@ public class ShopSystemScript : MonoBehaviour
 			tmpAfro.transform.SetParent (itemContainer);
 			//item container 0 0 0 -> -0.35 -2.28 -0.06
 			itemContainer.GetChild (0).localPosition = new Vector3 (-0.35f, -2.28f, -0.06f);
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.NoDogs, 1.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.NoDogs, 1.0f);
 			break;
 	
 		case "Baseball Cap Red":
@@ -137,8 +137,8 @@ public class ShopSystemScript : MonoBehaviour
 			//item container 0 0 0 -> 1.62 -0.46 -0.28
 			itemContainer.GetChild (0).localPosition = new Vector3 (1.62f, -0.46f, -0.28f);
 			tmpCapAfroRR.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSOLVATRO-Solutions") as Texture;
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 20.0f);
-			itemBoostsController.AddItemBoost (ItemBoostsController.ItemBoostType.EatBonus, 20.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 20.0f);
+			itemBoostsController?.AddItemBoost (ItemBoostsController.ItemBoostType.EatBonus, 20.0f);
 			break;
 	
 		case "Pipe":
@@ -146,7 +146,7 @@ public class ShopSystemScript : MonoBehaviour
 			tmpPipe.transform.SetParent (itemContainer);
 			//item container 0.4 0.9 0 -> 1.8 -2.6 -0.7
 			itemContainer.GetChild (0).localPosition = new Vector3 (1.8f, -2.6f, -0.7f);
-			itemBoostsController.SetItemBoost (ItemBoostsController.ItemBoostType.LevelComplete, 1.0f);
+			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.LevelComplete, 1.0f);
 			break;
 		}
 	

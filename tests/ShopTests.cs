@@ -44,6 +44,17 @@ public class ShopTests
         Assert.Equal(0, N("PauseMenu/PauseMenuCanvasOverlay/LevelText").transform.position.y);
         Assert.Equal(0, N("ShopSystemCanvas/ItemList").transform.position.y);
         Assert.Equal(BackButtonStateMachine.GameStateInStateMachine.PauseMenu, BackButtonStateMachine.currentGameState);
+
+        // The tutorial's shop has no item boosts: leaving it unmarked slides back all the same
+        TutorialTests.LoadTutorial(() => new[] { TutorialTests.Part("JumpTutorial") });
+        C<GameControllerScript>("GameController").PauseToggle(false);
+        animations = C<ShopSystemAnimations>("ShopSystemCanvas");
+        animations.StartShopSystem();
+        Host.Run(2.5f);
+        animations.EndShopSystem();
+        Host.Run(2.5f);
+        Assert.False(N("ShopSystemCanvas").activeSelf);
+        NoErrors();
     }
 
     [Fact]

@@ -7,7 +7,7 @@ public class TutorialTests
 {
     const string Popup = "Canvas/TutorialPopUp", Explanations = Popup + "/TutorialExplanations";
 
-    static GameObject Part(string name, params System.Type[] types)
+    internal static GameObject Part(string name, params System.Type[] types)
     {
         N(name, types).AddComponent<ObjectMover>();
         C<TutorialDescription>(name + "/DescriptionTrigger").descriptionText = name;
@@ -21,12 +21,13 @@ public class TutorialTests
         return Host.Prefab(N(name));
     }
 
-    static TutorialSpawner LoadTutorial(System.Func<GameObject[]> parts)
+    internal static TutorialSpawner LoadTutorial(System.Func<GameObject[]> parts)
     {
         StartGame();
         Load("Tutorial", () =>
         {
             Game();
+            Object.DestroyImmediate(C<ItemBoostsController>("GameController")); // the tutorial has no items
             Object.DestroyImmediate(C<GameOverMenu>("GameOverMenu"));
             GameOver(typeof(GameOverMenuForTutorial), "GameOverAnimationForTutorial");
             N("GameOverBottom", typeof(MeshRenderer)).AddComponent<GameOverScript>().isBottomTriggerInTutorial = true;
