@@ -142,8 +142,8 @@ public class ItemBoostsController : MonoBehaviour {
 						if (itemBoost.Value == 1)
 						{
 							completeLevelItemCurrentlyChosen = true;
-							// Starts at most one coroutine per controller, because the field is
-							// never reset to null.
+							// Starts no second coroutine while one waits; the field is reset to
+							// null once that one has waited.
 							if(levelCompleteCoroutine == null)
 							{
 								levelCompleteCoroutine = StartCoroutine(ApplyLevelComplete());
@@ -178,6 +178,7 @@ public class ItemBoostsController : MonoBehaviour {
 	private IEnumerator ApplyLevelComplete()
 	{
 		yield return new WaitForSeconds(2);
+		levelCompleteCoroutine = null;
 		if (!completeLevelItemCurrentlyChosen)
 		{
 			yield break;
