@@ -5,16 +5,17 @@ public class RisingText : MonoBehaviour
 {
     public Color color = Color.white;
 
-    private Vector3 crds_delta;
+    // These defaults rise 1 unit per second and fade out in 2 seconds, because alpha starts at
+    // 1 and loses 0.5 each second; setup replaces them.
+    private Vector3 crds_delta = new Vector3(0,1,0);
 
     private float alpha;
-    private float life_loss;
+    private float life_loss = 0.5f;
 
     private Camera cam;
 
     /// <summary>
-    /// Shows the points, fades over the given duration and rises at the given speed. Start
-    /// overwrites both rates, so only the text has a lasting effect.
+    /// Shows the points, fades over the given duration and rises at the given speed.
     /// </summary>
     public void setup(int points, float duration, float rise_speed)
     {
@@ -30,11 +31,6 @@ public class RisingText : MonoBehaviour
     {
         alpha = 1.0f;
         cam = Camera.main;
-
-        // These defaults rise 1 unit per second and fade out in 2 seconds, because alpha starts at
-        // 1 and loses 0.5 each second.
-        crds_delta = new Vector3(0,1,0);
-        life_loss = 0.5f;
     }
 
     // Update is called once per frame

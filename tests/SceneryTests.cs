@@ -78,10 +78,10 @@ public class SceneryTests
         text.GetComponent<RisingText>().setup(25, 4, 3);
         Host.Run(1f);
         Assert.Equal("25", text.GetComponent<TextMesh>().text);
-        Assert.Equal(1, text.transform.position.y, 2);
-        Assert.Equal(0.5f, text.GetComponent<MeshRenderer>().material.color.a, 2);
+        Assert.Equal(3, text.transform.position.y, 2);
+        Assert.Equal(0.75f, text.GetComponent<MeshRenderer>().material.color.a, 2);
         Assert.Equal(N("Cam").transform.rotation, text.transform.rotation);
-        Host.Run(1.1f);
+        Host.Run(3.1f);
         Assert.True(text == null);
     }
 
