@@ -120,7 +120,7 @@ public class CurrentLevel : MonoBehaviour {
 	                {
                         int indexCount = 1;
 
-	                    foreach (var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
+	                    foreach (var mission in GetPlayedLevelMissions())
 	                    {
 	                        missionTexts[indexCount - 1].text =
 	                            "Mission " + (indexCount) + ": \n" +
@@ -162,7 +162,7 @@ public class CurrentLevel : MonoBehaviour {
                         //soll der Status neben der Missionsbeschreibung stehen
                         if (indexCount == 2)
                         {
-                            Mission mission = LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel)[0];
+                            Mission mission = GetPlayedLevelMissions()[0];
                             missionTexts[0].text =
                                 "Mission: \n" +
                                 mission.GetMissionDescription();
@@ -189,7 +189,7 @@ public class CurrentLevel : MonoBehaviour {
 	            try
 	            {
 	                int indexCount = 1;
-	                foreach (var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
+	                foreach (var mission in GetPlayedLevelMissions())
 	                {
 						
 	                    if (!mission.GetMissionCompleted())
@@ -238,7 +238,7 @@ public class CurrentLevel : MonoBehaviour {
 	    {
 	        try
 	        {
-				foreach(var mission in LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel))
+				foreach(var mission in GetPlayedLevelMissions())
 	            {
 
 					if (!levelCompletedByItemBoost)
@@ -285,6 +285,15 @@ public class CurrentLevel : MonoBehaviour {
 			StartCoroutine(ShowLevelCompletedSuccess(Time.realtimeSinceStartup + 1.5f));
         }
 	}
+
+    /// <summary>
+    /// The missions of the level being played: once it is completed, currentLevel is already the
+    /// next level, so the finished one's are read.
+    /// </summary>
+    Mission[] GetPlayedLevelMissions()
+    {
+        return LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel);
+    }
 
     /// <summary>
     /// playTime is on the unscaled clock, so the 1.5 second delay also passes while the game is
