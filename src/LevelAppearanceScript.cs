@@ -47,11 +47,11 @@ public class LevelAppearanceScript : MonoBehaviour {
 		    float doubt;
 		    if (value%3==0)
 		    {
-                doubt = (float)(value%5) / value + (float)(value / (value + 1.0f / (float)value));
+                doubt = (float)(value%5) / value + value / (value + 1.0f / value);
             }
 		    else
 		    {
-                doubt = (float)(value % 5) / value - (float)(value / (value + 1.0f / (float)value)) + 1.9F;
+                doubt = (float)(value % 5) / value - value / (value + 1.0f / value) + 1.9F;
             }
 		    
 

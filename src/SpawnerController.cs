@@ -133,7 +133,7 @@ public class SpawnerController : MonoBehaviour {
 		bool movedBarrel = false;
 		// Index is (0..100) % length, so low indices come up a little more often; the case numbers
 		// below rely on the order of the landscapes array.
-		int index = (int)(Mathf.RoundToInt (Random.value * 100) % landscapes.Length);
+		int index = Mathf.RoundToInt (Random.value * 100) % landscapes.Length;
 		if (Mathf.RoundToInt (Random.value * 100) <= 80) {
 			spawnMovingObstacle = true;
 		}
@@ -341,7 +341,7 @@ public class SpawnerController : MonoBehaviour {
 		
 		//create random obstacle object, although the difficulty increases
 		Vector3 spawnPosition = new Vector3 ();
-		int index = (int)(Mathf.RoundToInt (Random.value * 100) % obstacles.Length);
+		int index = Mathf.RoundToInt (Random.value * 100) % obstacles.Length;
 
 		switch (index) {
 		case 0: //Strom
@@ -373,11 +373,11 @@ public class SpawnerController : MonoBehaviour {
 		//create random river object, spawn the shield-jump river only during boost time
 		//create random object, although the difficulty increases
 		Vector3 spawnPosition = new Vector3 ();
-		int index = (int)(Mathf.RoundToInt (Random.value * 100) % rivers.Length);
+		int index = Mathf.RoundToInt (Random.value * 100) % rivers.Length;
 		// The last river is the shield jump, so while no boost is active the index is rolled again
 		// over the other rivers only.
 		if (index == (rivers.Length-1) && !gameControllerSkript.hasBoost) {
-			index = (int)(Mathf.RoundToInt (Random.value * 100) % (rivers.Length -1));
+			index = Mathf.RoundToInt (Random.value * 100) % (rivers.Length -1);
 		}
 
 		switch (index) {
