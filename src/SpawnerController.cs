@@ -129,8 +129,8 @@ public class SpawnerController : MonoBehaviour {
 		float y = 0.0f;
 		float z = 0.0f;
 		Vector3 spawnPosition = new Vector3 ();
-		bool bus = false;
-		bool movedBarrel = false;
+		bool skipSpawn = false;
+		bool movedShepherd = false;
 		// Index is (0..100) % length, so low indices come up a little more often; the case numbers
 		// below rely on the order of the landscapes array.
 		int index = Mathf.RoundToInt (Random.value * 100) % landscapes.Length;
@@ -172,11 +172,10 @@ public class SpawnerController : MonoBehaviour {
 			break;
 		case 4: //boost
 			if (gameControllerSkript.hasBoost) {
-				// bus set to true means nothing is spawned on this tick; the tick still counts as
-				// the landscape slot.
-				bus = true; //dont spawn another boost!!!! One still flying around in the area
+				// Nothing is spawned on this tick; the tick still counts as the landscape slot.
+				skipSpawn = true; //dont spawn another boost!!!! One still flying around in the area
 			} else if (gameControllerSkript.possibiltyForBoost) {
-				bus = true; 
+				skipSpawn = true; 
 			} else {
 				spawnPosition = setSpawnPositionXLandscape (index);
 			}
@@ -185,7 +184,7 @@ public class SpawnerController : MonoBehaviour {
 			SheepControl sheepTmp = GameObject.FindGameObjectWithTag ("Player").GetComponent<SheepControl> ();
 			// The speed piece is skipped once the sheep is 2 units or more ahead of its origin.
 			if (sheepTmp.transform.position.x >= (sheepTmp.originPosX + 2.0f)) {
-				bus = true;
+				skipSpawn = true;
 			} else {
 				spawnPosition = setSpawnPositionXLandscape (index);
 				avoidNextObstacle = true; //no need for other landscape or obstacle to slow down...
@@ -194,9 +193,9 @@ public class SpawnerController : MonoBehaviour {
 			break;
 		case 6: //shield
 			if (gameControllerSkript.hasBoost) {
-				bus = true; //dont spawn another boost!!!! One still flying around in the area
+				skipSpawn = true; //dont spawn another boost!!!! One still flying around in the area
 			} else if (gameControllerSkript.possibiltyForBoost) {
-				bus = true; 
+				skipSpawn = true; 
 			}else {
 				spawnPosition = setSpawnPositionXLandscape (index);
 				avoidNextObstacle = true;
@@ -209,7 +208,7 @@ public class SpawnerController : MonoBehaviour {
 			break;
 		}
 
-		if (!bus) {
+		if (!skipSpawn) {
 			// A y of 0 means no case set a height, so the prefab's own height is used; a piece
 			// meant to sit at exactly 0 would get the prefab height too.
 			if (spawnPosition.y == 0f) {
@@ -251,18 +250,18 @@ public class SpawnerController : MonoBehaviour {
 				if (spawnMovingObstacle) {
 					try {
 						GameObject obstacle = null;
-						int x_i = Mathf.RoundToInt (Random.value * 100);
+						int randomPercent = Mathf.RoundToInt (Random.value * 100);
 						// Beyond 100 metres there is one shepherd per run (80%), barrels at 10%,
 						// and otherwise a dog; after that the odds are 50/50 dog or barrel.
 						if (GameObject.FindGameObjectWithTag ("Player").GetComponent<SheepControl> ().meterCounter > 100) { //100
 							if (!shepherdSpawnedAlready) {
-								if (x_i <= 80) {
+								if (randomPercent <= 80) {
 									obstacle = (GameObject)Instantiate (shepherd);
 									//FIND CHILD!!!!!!
 									obstacle.transform.FindChild ("Character_2_geometry1").GetComponent<AudioSource> ().PlayDelayed (1.5f * (1.0f / Time.timeScale));
 									shepherdSpawnedAlready = true;
-									movedBarrel = true;
-								} else if (80 < x_i && x_i <= 90) {
+									movedShepherd = true;
+								} else if (80 < randomPercent && randomPercent <= 90) {
 									obstacle = (GameObject)Instantiate (barrel);
 									//FIND CHILD!!!!!!
 									obstacle.transform.FindChild ("Mesh").GetComponent<AudioSource> ().PlayDelayed (2.5f * (1.0f / Time.timeScale));
@@ -272,7 +271,7 @@ public class SpawnerController : MonoBehaviour {
 									obstacle.transform.FindChild ("Dog").GetComponent<AudioSource> ().PlayDelayed (2.5f * (1.0f / Time.timeScale));
 								}
 							} else {
-								if (x_i <= 50) {
+								if (randomPercent <= 50) {
 									if (!avoidDogsByItemSkillBooster) {
 										obstacle = (GameObject)Instantiate (dog);
 										//FIND CHILD!!!!!!
@@ -285,7 +284,7 @@ public class SpawnerController : MonoBehaviour {
 								}
 							}
 						} else {
-							if (x_i <= 50) {
+							if (randomPercent <= 50) {
 								if (!avoidDogsByItemSkillBooster) {
 									obstacle = (GameObject)Instantiate (dog);
 									//FIND CHILD!!!!!!
@@ -309,12 +308,12 @@ public class SpawnerController : MonoBehaviour {
 						//set move-in height
 						if (obstacle != null) {
 							Vector3 obSpawnPos = obstacle.transform.position;
-							// movedBarrel is set only for the shepherd, who spawns 10..44 units
-							// ahead and lower than dogs and barrels (35..79 ahead).
-							if (movedBarrel) {
+							// The shepherd spawns 10..44 units ahead and lower than dogs and barrels
+							// (35..79 ahead).
+							if (movedShepherd) {
 								obSpawnPos.x = this.gameObject.transform.position.x + Random.Range (10, 45);
 								obSpawnPos.y = obSpawnPos.y + 5.0f;
-								movedBarrel = false;
+								movedShepherd = false;
 							} else {
 								obSpawnPos.x = this.gameObject.transform.position.x + Random.Range (35, 80);
 								obSpawnPos.y = obSpawnPos.y + 15.0f;
