@@ -82,15 +82,15 @@ public class CurrentLevel : MonoBehaviour {
 	        {
 	            tempLevelString = LevelManager.currentLevel.ToString();
 	        }
-	        string tempLevelString2 = string.Empty;
+	        string spacedLevelString = string.Empty;
 
 	        for (int i = 0; i < tempLevelString.Length; i++)
 	        {
 	            // Spaces out the digits to match the label style, e.g. 12 becomes "1 2 ".
-	            tempLevelString2 = tempLevelString2 + tempLevelString[i] + " ";
+	            spacedLevelString = spacedLevelString + tempLevelString[i] + " ";
 	        }
 
-	        levelText.GetComponent<Text>().text = "L e v e l  " + tempLevelString2;
+	        levelText.GetComponent<Text>().text = "L e v e l  " + spacedLevelString;
 
 
 

@@ -55,14 +55,14 @@ public class GameOverMenuForTutorial : MonoBehaviour
 			GameObject sheep = GameObject.FindGameObjectWithTag ("Player");
 			int meterDone = sheep.GetComponent<SheepControl> ().meterCounter;
 			string tmp = meterDone.ToString () + " m";
-			string desorcription = string.Empty;
+			string description = string.Empty;
 			// A value equal to the current high score does not count as new.
 			if (HighscoreManager.highScore < meterDone) {
 				//SET NEW HIGHSCORE
-				desorcription = "NEW HIGHSCORE!";
+				description = "NEW HIGHSCORE!";
 				HighscoreManager.SetNewHighScore (meterDone);
 			} else {
-				desorcription = "Highscore: " + HighscoreManager.highScore + " m";
+				description = "Highscore: " + HighscoreManager.highScore + " m";
 				sumOfWonCoins.FindChild ("NewHighscore").FindChild ("Value").gameObject.GetComponent<CanvasRenderer> ().SetAlpha (0.0f);
 			}
 		} catch (System.NullReferenceException) {

@@ -44,14 +44,14 @@ public class LevelAppearanceScript : MonoBehaviour {
 		daytimeValue = 4;
 		if (value != 0)
 		{
-		    float doubt;
+		    float levelFactor;
 		    if (value%3==0)
 		    {
-                doubt = (float)(value%5) / value + value / (value + 1.0f / value);
+                levelFactor = (float)(value%5) / value + value / (value + 1.0f / value);
             }
 		    else
 		    {
-                doubt = (float)(value % 5) / value - value / (value + 1.0f / value) + 1.9F;
+                levelFactor = (float)(value % 5) / value - value / (value + 1.0f / value) + 1.9F;
             }
 		    
 
@@ -59,13 +59,13 @@ public class LevelAppearanceScript : MonoBehaviour {
 		    {
 		        // Rain is possible only in levels divisible by 5; %11 keeps it in 0..10, matching
 		        // the Range attribute.
-		        rainingValue = ((int)(doubt * 1000)) % 11;
+		        rainingValue = ((int)(levelFactor * 1000)) % 11;
 		    }
 
 		    if (value%4==0)
 		    {
 		        // Daytime changes only in levels divisible by 4; %8 + 1 keeps it in 1..8.
-		        daytimeValue = (((int)(doubt*1500))%8) + 1;
+		        daytimeValue = (((int)(levelFactor*1500))%8) + 1;
 		    }
 			
 		}

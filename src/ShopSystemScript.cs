@@ -81,8 +81,8 @@ public class ShopSystemScript : MonoBehaviour
 	
 		case "Mafia Hat":
 			//instantiate
-			GameObject tmpHatNone = Instantiate (Resources.Load ("Items/MafiaHat")) as GameObject;
-			tmpHatNone.transform.SetParent (itemContainer);
+			GameObject tmpMafiaHat = Instantiate (Resources.Load ("Items/MafiaHat")) as GameObject;
+			tmpMafiaHat.transform.SetParent (itemContainer);
 			itemContainer.GetChild (0).localPosition = new Vector3 (0.0f, 0.0f, 0f);
 			// Set replaces any earlier boost; Add, as in the baseball cap cases, stacks a second
 			// one on top.
@@ -114,11 +114,11 @@ public class ShopSystemScript : MonoBehaviour
 			break;
 	
 		case "Baseball Cap":
-			GameObject tmpCapAfro = Instantiate (Resources.Load ("Items/BaseballCap")) as GameObject;
-			tmpCapAfro.transform.SetParent (itemContainer);
+			GameObject tmpBaseballCap = Instantiate (Resources.Load ("Items/BaseballCap")) as GameObject;
+			tmpBaseballCap.transform.SetParent (itemContainer);
 			//item container 0 0 0 -> 1.62 -0.46 -0.28
 			itemContainer.GetChild (0).localPosition = new Vector3 (1.62f, -0.46f, -0.28f);
-			tmpCapAfro.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSheep") as Texture;
+			tmpBaseballCap.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSheep") as Texture;
 			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 10.0f);
 			itemBoostsController?.AddItemBoost (ItemBoostsController.ItemBoostType.SlowDown, -0.01f);
 			break;
@@ -132,11 +132,11 @@ public class ShopSystemScript : MonoBehaviour
 			break;
 	
 		case "Baseball Cap Red":
-			GameObject tmpCapAfroRR = Instantiate (Resources.Load ("Items/BaseballCap")) as GameObject;
-			tmpCapAfroRR.transform.SetParent (itemContainer);
+			GameObject tmpBaseballCapRed = Instantiate (Resources.Load ("Items/BaseballCap")) as GameObject;
+			tmpBaseballCapRed.transform.SetParent (itemContainer);
 			//item container 0 0 0 -> 1.62 -0.46 -0.28
 			itemContainer.GetChild (0).localPosition = new Vector3 (1.62f, -0.46f, -0.28f);
-			tmpCapAfroRR.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSOLVATRO-Solutions") as Texture;
+			tmpBaseballCapRed.GetComponent<Renderer> ().material.mainTexture = Resources.Load ("Items/BaseballCap-TextureSOLVATRO-Solutions") as Texture;
 			itemBoostsController?.SetItemBoost (ItemBoostsController.ItemBoostType.JumpPower, 20.0f);
 			itemBoostsController?.AddItemBoost (ItemBoostsController.ItemBoostType.EatBonus, 20.0f);
 			break;
