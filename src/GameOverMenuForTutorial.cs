@@ -54,7 +54,6 @@ public class GameOverMenuForTutorial : MonoBehaviour
 		try {
 			GameObject sheep = GameObject.FindGameObjectWithTag ("Player");
 			int meterDone = sheep.GetComponent<SheepControl> ().meterCounter;
-			string tmp = meterDone.ToString () + " m";
 			string description = string.Empty;
 			// A value equal to the current high score does not count as new.
 			if (HighscoreManager.highScore < meterDone) {

@@ -26,7 +26,7 @@ public class LevelAppearanceScript : MonoBehaviour {
 		pointLight = mainCamera.FindChild("Point Light 1").gameObject.GetComponent<Light>();
 		pointLightRed = mainCamera.FindChild("Point Light 2").gameObject.GetComponent<Light>();
 
-		raining = transform.gameObject.transform.FindChild("RainParticleSystem").gameObject.GetComponent<ParticleSystem>();
+		raining = transform.FindChild("RainParticleSystem").gameObject.GetComponent<ParticleSystem>();
 		emission = raining.emission;
 		emissionRate = emission.rate;
 

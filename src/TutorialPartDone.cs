@@ -19,9 +19,9 @@ public class TutorialPartDone : MonoBehaviour {
 		tutorialPopUp = GameObject.Find ("Canvas").GetComponentInChildren<TutorialTextScript> ();
 		// Each lookup is optional. A missing child throws, the catch leaves the field null, and
 		// the later null checks skip it.
-		try{risingText = transform.gameObject.transform.FindChild("RisingText").gameObject;}catch (System.NullReferenceException){}
-		try{hintAnimation = transform.parent.gameObject.transform.FindChild("HintAnimation").gameObject.GetComponent<Animation>();}catch (System.NullReferenceException){}
-		try{hitByObstacleTester = transform.parent.gameObject.transform.FindChild("Bush").GetComponent<ColliderControllerForObstacleTutorial>();}catch (System.NullReferenceException){}
+		try{risingText = transform.FindChild("RisingText").gameObject;}catch (System.NullReferenceException){}
+		try{hintAnimation = transform.parent.FindChild("HintAnimation").gameObject.GetComponent<Animation>();}catch (System.NullReferenceException){}
+		try{hitByObstacleTester = transform.parent.FindChild("Bush").GetComponent<ColliderControllerForObstacleTutorial>();}catch (System.NullReferenceException){}
 
 		StartCoroutine(ShowExtraHint());
 	}
