@@ -121,7 +121,6 @@ public class GameControllerScript : MonoBehaviour
     /// </summary>
     void GetHunger(int value)
     {
-        setGUI = true;
         ApplyDamageImmediately(value, false);
     }
 
