@@ -71,17 +71,7 @@ public class CurrentLevel : MonoBehaviour {
 	    if (pauseMenuCanvasOverlay != null &&
             GameObject.Find("PauseMenuCanvasOverlay").activeSelf)
 	    {
-	        string tempLevelString;
-			if (levelCompleted)
-	        {
-	            // currentLevel has already been incremented on completion, so one is subtracted to
-	            // show the finished level.
-	            tempLevelString = (LevelManager.currentLevel-1).ToString();
-	        }
-	        else
-	        {
-	            tempLevelString = LevelManager.currentLevel.ToString();
-	        }
+	        string tempLevelString = GetPlayedLevel().ToString();
 	        string spacedLevelString = string.Empty;
 
 	        for (int i = 0; i < tempLevelString.Length; i++)
@@ -287,12 +277,17 @@ public class CurrentLevel : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The missions of the level being played: once it is completed, currentLevel is already the
-    /// next level, so the finished one's are read.
+    /// The level being played: currentLevel has already been incremented on completion, so one is
+    /// subtracted for the finished level.
     /// </summary>
+    int GetPlayedLevel()
+    {
+        return levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel;
+    }
+
     Mission[] GetPlayedLevelMissions()
     {
-        return LevelManager.GetMissions(levelCompleted ? LevelManager.currentLevel - 1 : LevelManager.currentLevel);
+        return LevelManager.GetMissions(GetPlayedLevel());
     }
 
     /// <summary>
